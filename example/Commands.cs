@@ -107,7 +107,7 @@ public static class Commands {
 	}
 
 	static string Show (GameObject target) {
-		List<string> lines = new List<string> { target.name + " active=" + target.activeInHierarchy + " position=" + target.transform.position };
+		List<string> lines = new List<string> { target.name + ": active=" + target.activeInHierarchy + ", position=" + target.transform.position };
 		foreach (Component component in target.GetComponents<Component> ().Where (c => !(c is Transform))) {
 			List<string> fields = new List<string> ();
 			for (Type type = component.GetType (); type != typeof (Component); type = type.BaseType)
