@@ -91,11 +91,11 @@ namespace UnityEngine {
 			method.Invoke (behaviour, BindingFlags.DoNotWrapExceptions, null, args, null);
 		}
 
-		public static IEnumerable<GameObject> All (bool includeInactive) {
+		internal static IEnumerable<GameObject> All (bool includeInactive) {
 			return roots.ToList ().SelectMany (g => Tree (g, includeInactive));
 		}
 
-		public static IEnumerable<GameObject> Tree (GameObject g, bool includeInactive) {
+		internal static IEnumerable<GameObject> Tree (GameObject g, bool includeInactive) {
 			if (!includeInactive && !g.activeSelf) yield break;
 			yield return g;
 			foreach (Transform child in g.transform)
