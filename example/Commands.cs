@@ -29,7 +29,7 @@ public static class Commands {
 				for (int i = 0; i < Math.Round (Number (words[1]) * 60); i++) Engine.Frame (1.0f / 60);
 				return "";
 			}
-			GameObject target = Engine.Find (words[1], true) ?? throw new ArgumentException ("unknown object " + words[1]);
+			GameObject target = Target (words[1]);
 			switch (words[0]) {
 			case "click":
 				MethodInfo method = Member (target, words[2], (type, name) => type.GetMethod (name));
@@ -45,7 +45,7 @@ public static class Commands {
 				target.transform.position = new Vector3 (Number (words[2]), Number (words[3]), Number (words[4]));
 				return "";
 			case "touch":
-				Touch (target, Engine.Find (words[2], true) ?? throw new ArgumentException ("unknown object " + words[2]));
+				Touch (target, Target (words[2]));
 				return "";
 			case "state":
 				Animator animator = target.GetComponent<Animator> () ?? throw new ArgumentException ("unknown component Animator");
@@ -64,6 +64,10 @@ public static class Commands {
 
 	static float Number (string text) {
 		return float.Parse (text, CultureInfo.InvariantCulture);
+	}
+
+	static GameObject Target (string name) {
+		return Engine.Find (name, true) ?? throw new ArgumentException ("unknown object " + name);
 	}
 
 	static Component Component (GameObject target, string member) {

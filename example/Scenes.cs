@@ -53,9 +53,10 @@ public static class Scenes {
 		itemCtrl.BodyGroup = Group (player, "Body", "Body_01_basic", "Body_08_sportschain");
 		itemCtrl.GlassesGroup = Group (player, "Glasses", "head_add_glasses_A", "head_add_glasses_B");
 		itemCtrl.WeaponGroup = Group (player, "Weapons", "Axe", "Gun");
-		Trigger<BoxCollider> (Find (player, "Weapons/Axe")).gameObject.AddComponent<WeaponProcess> ();
-		Find (player, "Weapons/Gun").AddComponent<GunProcess> ();
-		Find (player, "Weapons/Gun").AddComponent<LineRenderer> ();
+		Trigger<BoxCollider> (Engine.Find ("Player/Weapons/Axe", true)).gameObject.AddComponent<WeaponProcess> ();
+		GameObject gun = Engine.Find ("Player/Weapons/Gun", true);
+		gun.AddComponent<GunProcess> ();
+		gun.AddComponent<LineRenderer> ();
 		itemCtrl.PickUpItemC = Trigger<BoxCollider> (Child (player, "PickUpArea"));
 		itemCtrl.PickUpItemC.gameObject.AddComponent<PickUpItem> ().Player = player;
 		Trigger<BoxCollider> (Child (player, "Foot")).gameObject.AddComponent<LandCheck> ();
@@ -127,10 +128,6 @@ public static class Scenes {
 		GameObject child = new GameObject (name);
 		child.transform.parent = parent.transform;
 		return child;
-	}
-
-	static GameObject Find (GameObject parent, string path) {
-		return Engine.Find (parent.name + "/" + path, true);
 	}
 
 	static Transform Group (GameObject parent, string name, params string[] variants) {
