@@ -43,7 +43,7 @@ public class PlayerCtrl : MonoBehaviour {
 		hunger = 100;
 		isDead = false;
 
-		StartCoroutine (FeelingHunger());
+		StartCoroutine ("FeelingHunger");
 	}
 	
 	// Update is called once per frame
@@ -112,7 +112,7 @@ public class PlayerCtrl : MonoBehaviour {
 			anim.SetBool ("IsMoving", false);
 			anim.SetTrigger ("IsDead");
 			isDead = true;
-			StopCoroutine (FeelingHunger());
+			StopCoroutine ("FeelingHunger");
 			gameObject.GetComponent<Player3DExample>().enabled = false;
 			tx.GetComponent<CtrlSave>().CompleteAchievement08();
 		}

@@ -19,6 +19,7 @@ namespace UnityEngine {
 		internal class Routine {
 			public MonoBehaviour owner;
 			public IEnumerator routine;
+			public string methodName;
 			public float resumeAt;
 			public int frame;
 		}

@@ -4,6 +4,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
@@ -187,8 +188,14 @@ namespace UnityEngine {
 			Engine.Step (new Engine.Routine { owner = this, routine = routine });
 		}
 
-		public void StopCoroutine (IEnumerator routine) {
-			Engine.routines.RemoveAll (r => r.routine == routine);
+		/// <summary>Starts the routine the named method returns; StopCoroutine stops it by that name.</summary>
+		public void StartCoroutine (string methodName) {
+			IEnumerator routine = (IEnumerator)GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke (this, null);
+			Engine.Step (new Engine.Routine { owner = this, routine = routine, methodName = methodName });
+		}
+
+		public void StopCoroutine (string methodName) {
+			Engine.routines.RemoveAll (r => r.owner == this && r.methodName == methodName);
 		}
 	}
 
