@@ -104,7 +104,7 @@ public static class Scenes {
 		AnimalCtrl animalCtrl = animal.AddComponent<AnimalCtrl> ();
 		animalCtrl.animalsType = type;
 		animalCtrl.dropItem = items["Meat"];
-		// Start fills each slot with the animal's AudioSource.
+		// Start fills each empty slot with the animal's AudioSource.
 		animalCtrl.BearSound = new AudioSource[type == AnimalsType.Bear ? 2 : 0];
 		animalCtrl.WolfSound = new AudioSource[type == AnimalsType.Wolf ? 2 : 0];
 	}

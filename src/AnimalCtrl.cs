@@ -45,10 +45,10 @@ public class AnimalCtrl : MonoBehaviour {
 
 		// Sounds
 		for (int i=0; i<BearSound.Length; i++) {
-			BearSound [i] = GetComponent<AudioSource> ();
+			if (BearSound [i] == null) BearSound [i] = GetComponent<AudioSource> ();
 		}
 		for (int i = 0; i < WolfSound.Length; i++) {
-			WolfSound [i] = GetComponent<AudioSource> ();
+			if (WolfSound [i] == null) WolfSound [i] = GetComponent<AudioSource> ();
 		}
 
 		// The agent halts at attack range, so the chase ends where the attack check in
