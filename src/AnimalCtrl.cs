@@ -94,7 +94,7 @@ public class AnimalCtrl : MonoBehaviour {
 			na.destination = targetTr.position;
 			anim.SetBool ("IsMoving", true);
 			if (animalsType == AnimalsType.Bear) {					
-					BearSound [0].Play ();
+					if (!BearSound [0].isPlaying) BearSound [0].Play ();
 			}
 			if (animalsType == AnimalsType.Wolf) {					
 			}

@@ -41,7 +41,8 @@ namespace UnityEngine {
 
 		/// <summary>
 		/// One frame: Awake of new behaviours, all before any Start, then Start, Update, coroutines,
-		/// agents, LateUpdate and due destroys. Only active objects and enabled behaviours run.
+		/// agents, playing audio, LateUpdate and due destroys. Only active objects and enabled
+		/// behaviours run.
 		/// </summary>
 		public static void Frame (float deltaTime) {
 			Time.deltaTime = deltaTime;
@@ -54,6 +55,8 @@ namespace UnityEngine {
 				if (r.resumeAt <= Time.time && r.frame != Time.frameCount && r.owner.gameObject.activeInHierarchy) Step (r);
 			foreach (GameObject g in All (false).ToList ())
 				foreach (AI.NavMeshAgent agent in g.GetComponents<AI.NavMeshAgent> ()) agent.Move (deltaTime);
+			foreach (AudioSource source in All (false).SelectMany (g => g.GetComponents<AudioSource> ()).Where (s => s.isPlaying).ToList ())
+				source.time += deltaTime;
 			Message ("LateUpdate");
 			foreach (var d in destroys.Where (d => d.time <= Time.time).ToList ()) {
 				destroys.Remove (d);

@@ -315,9 +315,12 @@ namespace UnityEngine {
 		public float volume = 1.0f;
 		public bool mute;
 		public bool isPlaying;
+		/// <summary>Seconds played since the last Play; the frame loop advances it while playing.</summary>
+		public float time;
 
 		public void Play () {
 			isPlaying = true;
+			time = 0.0f;
 		}
 	}
 

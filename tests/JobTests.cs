@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -204,6 +205,9 @@ public class JobTests {
 		Assert.Equal (Field ("Wolf", "position"), Field ("Items/Meat(Clone)", "position"));
 		Run ("wait 2.1");
 		Assert.StartsWith ("error: unknown object", Commands.Run ("show Wolf"));
+		// The chase sound plays through instead of restarting every frame.
+		Run ("move Bear 0 0 8", "wait 0.5");
+		Assert.True (float.Parse (Field ("Bear", "time"), CultureInfo.InvariantCulture) > 0.4f);
 	}
 
 	[Fact]
