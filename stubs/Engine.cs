@@ -53,10 +53,10 @@ namespace UnityEngine {
 			Message ("Update");
 			foreach (Routine r in routines.ToList ())
 				if (r.resumeAt <= Time.time && r.frame != Time.frameCount && r.owner.gameObject.activeInHierarchy) Step (r);
-			foreach (GameObject g in All (false).ToList ())
+			foreach (GameObject g in All (false).ToList ()) {
 				foreach (AI.NavMeshAgent agent in g.GetComponents<AI.NavMeshAgent> ()) agent.Move (deltaTime);
-			foreach (AudioSource source in All (false).SelectMany (g => g.GetComponents<AudioSource> ()).Where (s => s.isPlaying).ToList ())
-				source.time += deltaTime;
+				foreach (AudioSource source in g.GetComponents<AudioSource> ()) if (source.isPlaying) source.time += deltaTime;
+			}
 			Message ("LateUpdate");
 			foreach (var d in destroys.Where (d => d.time <= Time.time).ToList ()) {
 				destroys.Remove (d);
