@@ -9,7 +9,7 @@ public class TreeCtrl : MonoBehaviour {
 	/// One hit. The hit that uses up hpCount drops dropItem's model, thrown upward under the item
 	/// group, and removes the object 2 seconds later, as an animal's death does.
 	/// </summary>
-	public void AAA () {
+	public void Hit () {
 		hpCount--;
 		if (hpCount != 0) return;
 

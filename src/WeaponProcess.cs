@@ -72,11 +72,11 @@ public class WeaponProcess : MonoBehaviour
         }
         else if(other.tag == "TREE")
         {
-            other.GetComponent<TreeCtrl>().AAA();
+            other.GetComponent<TreeCtrl>().Hit();
         }
         else if(other.tag == "ROCK")
         {
-            other.GetComponent<RockCtrl>().AAA();
+            other.GetComponent<RockCtrl>().Hit();
         }
 
         alreadyAttack = true;
