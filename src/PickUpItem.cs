@@ -3,7 +3,7 @@ using UnityEngine;
 public class PickUpItem : MonoBehaviour {
 
 	public GameObject Player;
-	PlayerItemCtrl PlayerScirpt;
+	PlayerItemCtrl playerItemCtrl;
 	PlayerCtrl playerCtrl;
 	bool isCheck;
 
@@ -18,7 +18,7 @@ public class PickUpItem : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		PlayerScirpt = Player.GetComponent<PlayerItemCtrl> (); 
+		playerItemCtrl = Player.GetComponent<PlayerItemCtrl> (); 
 		playerCtrl = Player.GetComponent<PlayerCtrl> ();
 	}
 
@@ -39,7 +39,7 @@ public class PickUpItem : MonoBehaviour {
 				}
 			}
 
-			if (PlayerScirpt.InvenM.AddItem(Name)) {
+			if (playerItemCtrl.InvenM.AddItem(Name)) {
 				 playerCtrl.PickUpProcess ();
 				Destroy(other.gameObject);
 			}
