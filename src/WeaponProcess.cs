@@ -12,7 +12,7 @@ public class WeaponProcess : MonoBehaviour
 
     int lastAttackState;
 
-    int x;
+    int hitCount;
 
     void Start()
     {
@@ -58,7 +58,7 @@ public class WeaponProcess : MonoBehaviour
             return;
         }
 
-        x++;
+        hitCount++;
 
         if(other.tag == "Animal")
         { 
